@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DialogScript : MonoBehaviour
+{
+    public int CurrentDialog;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class FloatsBuilder
+{
+    public float ParamValue;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class KeyBindingCanvasManagerScr : MonoBehaviour
+{
+    public enum ControlModes
+    {
+        Keyboard,
+        Controller
+    }
+}

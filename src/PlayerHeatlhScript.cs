@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerHeatlhScript : MonoBehaviour
+{
+    public int CurrentHealth;
+}

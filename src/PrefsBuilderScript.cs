@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PrefsBuilderScript
+{
+    public string PrefName;
+    public int PrefValue;
+}
