@@ -25,12 +25,12 @@ public class KeyItemsHandler : MonoBehaviour
                     SavedObject = true;
                 }
             }
-            // With no free slot the array grows by one. That item stays active, because
-            // SavedObject is still false here.
+            // With no free slot the array grows by one, and the item is saved there.
             if (SavedObject == false)
             {
                 System.Array.Resize(ref KeyItems, KeyItems.Length + 1);
                 KeyItems[KeyItems.Length - 1] = Picker.gameObject;
+                SavedObject = true;
             }
             if (SavedObject == true)
             {

@@ -95,6 +95,11 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
         Inputter = new DefaultCOntrolsSchemeCloneBu();
         EventsInitializingM();
         Inputter.Enable();
+
+        // Needs Keyboard.current at startup. Subscribed here, once, so that a hand-over does not
+        // add the text again. Typed characters are appended without limit here, and
+        // InputtedTextCheckM trims the text later.
+        Keyboard.current.onTextInput += Ctx => InputtedText += Ctx;
     }
 
     /// <summary>
@@ -105,10 +110,6 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     {
         Inputter.CustomMap.PrimaryMovementAxis.performed += Ctx => PrimaryCustomInputVector = Ctx.ReadValue<Vector2>();
         Inputter.CustomMap.SecondaryMovementAxis.performed += Ctx => SecondaryCustomInputVector = Ctx.ReadValue<Vector2>();
-
-        // Needs Keyboard.current at startup. Typed characters are appended without limit here, and
-        // InputtedTextCheckM trims the text later.
-        Keyboard.current.onTextInput += Ctx => InputtedText += Ctx;
     }
 
     void OnEnable()
@@ -557,12 +558,11 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
 
         #region PHASER CONSTRUCTION ATTEMPT
         ButtonStates ReturnState = ButtonStates.Unpressed;
-        // When either option is active and the stored state is already Pressed, FramePressed is
-        // requested. CheckMakeStateM then keeps it FramePressed, and the next call (with
-        // CheckState now FramePressed) steps it back to Pressed.
+        // When either option is active and the stored state is already Pressed, it stays Pressed
+        // for as long as the button is held.
         if(((Option1Check == ButtonStates.Pressed || Option2Check == ButtonStates.Pressed) || (Option1Check == ButtonStates.FramePressed || Option2Check == ButtonStates.FramePressed)) && CheckState == ButtonStates.Pressed)
         {
-            ReturnState = ButtonStates.FramePressed;
+            ReturnState = ButtonStates.Pressed;
         }
         else if (Option1Check == ButtonStates.FramePressed || Option2Check == ButtonStates.FramePressed)
         {
@@ -581,9 +581,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
             ReturnState = ButtonStates.Unpressed;
         }
 
-        // Alternating requests between the two frame states is what lets a held button flip
-        // between FramePressed and Pressed from one update to the next. Callers that test for
-        // FramePressed see that flipping for as long as the button is held.
+        // A FramePressed request on a state that is already FramePressed steps it on to Pressed.
         if(ReturnState == ButtonStates.FramePressed)
         {
             if(CheckState != ButtonStates.FramePressed)
@@ -1345,8 +1343,8 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     /// <summary>
     /// Turns a binding path into a label. For example "&lt;Keyboard&gt;/space" becomes "Space":
     /// Substring(IndexOf("&gt;") + 2) skips both "&gt;" and "/", and the first letter is then
-    /// upper-cased. Input of three characters or fewer, or input without a Keyboard or GamePad tag,
-    /// is returned unchanged.
+    /// upper-cased. Input of three characters or fewer, or input without a Keyboard, Gamepad or
+    /// GamePad tag, is returned unchanged.
     /// </summary>
     public string InputNameClearingM(string BaseInput)
     {
@@ -1356,7 +1354,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
 
         if(BaseInput.Length > 3)
         {
-            if (BaseInput.Contains("Keyboard") || BaseInput.Contains("GamePad"))
+            if (BaseInput.Contains("Keyboard") || BaseInput.Contains("Gamepad") || BaseInput.Contains("GamePad"))
             {
                 for (int a = 0; a < ReturnInput.Length; a++)
                 {
@@ -1781,9 +1779,9 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
 
     /// <summary>
     /// Returns the authored default path as a label, not the overridden one. Button actions use
-    /// binding 0 for keyboard and 1 for controller. PassThrough actions use binding 1 + AxisIndex
-    /// whatever the mode, so AxisIndex 1 reads binding 2. Value actions, or an unknown Indexer with
-    /// a fresh unbound action, return "".
+    /// binding 0 for keyboard and 1 for controller. PassThrough actions use the part that
+    /// ModifyInputViaIndexM overrides: binding AxisIndex for keyboard, 5 + AxisIndex for
+    /// controller. Value actions, or an unknown Indexer with a fresh unbound action, return "".
     /// </summary>
     public string RetrieveDefaultInputDisplayViaIndexM(int Indexer, KeyBindingCanvasManagerScr.ControlModes Moder, int AxisIndex)
     {
@@ -1930,7 +1928,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                 }
             case InputActionType.PassThrough:
                 {
-                    ReturnString = InputNameClearingM(TargetAction.bindings[1 + AxisIndex].path);
+                    ReturnString = InputNameClearingM(TargetAction.bindings[(Sorter == 0 ? 0 : 5) + AxisIndex].path);
                     break;
                 }
             case InputActionType.Value:
@@ -2290,10 +2288,10 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                                 }
                             case KeyBindingCanvasManagerScr.ControlModes.Controller:
                                 {
-                                    // Controller composite parts are expected at binding indexes 5
-                                    // to 8, with AxisIndex 0 to 3 choosing the part. Example:
-                                    // AxisIndex 2 overrides binding 7 and re-applies bindings 5, 6
-                                    // and 8.
+                                    // The controller composite is binding 5 and its parts are
+                                    // bindings 6 to 9, with AxisIndex 1 to 4 choosing the part.
+                                    // Example: AxisIndex 2 overrides binding 7 and re-applies
+                                    // bindings 5, 6 and 8.
                                     int StartingIndex = 5;
                                     int DifferentIndex = AxisIndex;
 
