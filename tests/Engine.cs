@@ -43,9 +43,42 @@ static class Engine
         }
     }
 
+    public static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True((expected - actual).magnitude < 1e-3f, $"expected {expected}, got {actual}");
+    }
+
     public static KeyControl Key(string name)
     {
         return (KeyControl)Keyboard.current[name];
+    }
+
+    /// <summary>
+    /// The main camera at z -10, with the AudioSource that PlayerTrackingFunctions plays on.
+    /// </summary>
+    public static AudioSource MainCamera(bool orthographic = true)
+    {
+        GameObject built = Inactive("Main Camera", "MainCamera");
+        built.transform.position = new Vector3(0, 0, -10);
+        built.AddComponent<Camera>().orthographic = orthographic;
+        AudioSource secondary = built.AddComponent<AudioSource>();
+        built.SetActive(true);
+        return secondary;
+    }
+
+    public static void Hold(string key, int frames)
+    {
+        Key(key).Press();
+        Frames(frames);
+        Key(key).Release();
+    }
+
+    public static PlayerInput DataManager()
+    {
+        GameObject data = Inactive("Data Manager", "Data Manager");
+        PlayerInput player = data.AddComponent<PlayerInput>();
+        data.SetActive(true);
+        return player;
     }
 
     public static NewInputListenerTaltezoScr Listener()

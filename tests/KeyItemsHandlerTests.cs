@@ -22,4 +22,25 @@ public class KeyItemsHandlerTests
         Assert.Equal(items, handler.KeyItems);
         Assert.False(items[2].activeSelf);
     }
+
+    [Fact]
+    public void AKeyItemGoesIntoTheFirstFreeSlotAndOtherThingsAreIgnored()
+    {
+        Engine.NewScene();
+        GameObject holder = Engine.Inactive("Holder");
+        KeyItemsHandler handler = holder.AddComponent<KeyItemsHandler>();
+        GameObject kept = new GameObject("Kept");
+        handler.KeyItems = new GameObject[] { kept, null, null };
+        holder.SetActive(true);
+        GameObject rock = new GameObject("Rock");
+        GameObject key = new GameObject("Key") { tag = "Key Item" };
+        Engine.Frames(1);
+
+        holder.SendMessage("OnCollisionEnter", new Collision(rock));
+        holder.SendMessage("OnCollisionEnter", new Collision(key));
+
+        Assert.Equal(new[] { kept, key, null }, handler.KeyItems);
+        Assert.False(key.activeSelf);
+        Assert.True(rock.activeSelf);
+    }
 }
