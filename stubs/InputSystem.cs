@@ -258,8 +258,8 @@ namespace UnityEngine.InputSystem
         /// </summary>
         internal static IEnumerable<InputControl> Resolve(string bindingPath)
         {
-            int close = bindingPath == null ? -1 : bindingPath.IndexOf(">/");
-            if (!(bindingPath ?? "").StartsWith("<") || close < 0)
+            int close = (bindingPath ?? "").IndexOf(">/");
+            if (close < 0 || bindingPath[0] != '<')
             {
                 return Enumerable.Empty<InputControl>();
             }

@@ -159,7 +159,6 @@ namespace UnityEngine
     [System.Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePosition = 14,
         FreezeRotation = 112,
     }
