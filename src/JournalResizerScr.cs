@@ -324,6 +324,8 @@ public class JournalResizerScr : MonoBehaviour {
 		{
 			CurrSizer = BaseSceneSizer;
 			
+			AutoCenteringM();
+			
 			MoveState = MoveStaters.Centered;
 			
 			ZoomState = ZoomStaters.Normal;

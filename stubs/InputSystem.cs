@@ -569,7 +569,7 @@ namespace UnityEngine.InputSystem.Controls
 
     /// <summary>
     /// A two-axis control with its x and y; sticks and the d-pad also have up, down, left and right
-    /// buttons, listed before x and y.
+    /// buttons, listed after x and y as the Input System lays them out.
     /// </summary>
     public class Vector2Control : InputControl
     {
@@ -577,6 +577,8 @@ namespace UnityEngine.InputSystem.Controls
 
         internal Vector2Control(string name, bool directions) : base(name)
         {
+            Add(new AxisControl("x") { read = () => value.x });
+            Add(new AxisControl("y") { read = () => value.y });
             if (directions)
             {
                 Add(new ButtonControl("up") { read = () => Math.Max(0, value.y) });
@@ -584,8 +586,6 @@ namespace UnityEngine.InputSystem.Controls
                 Add(new ButtonControl("left") { read = () => Math.Max(0, -value.x) });
                 Add(new ButtonControl("right") { read = () => Math.Max(0, value.x) });
             }
-            Add(new AxisControl("x") { read = () => value.x });
-            Add(new AxisControl("y") { read = () => value.y });
         }
 
         public Vector2 ReadValue()

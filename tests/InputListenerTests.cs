@@ -214,7 +214,7 @@ public class InputListenerTests
         pad.leftStick.Set(new Vector2(-1, 0));
         pad.dpad.Set(new Vector2(0, 1));
         Engine.Frames(1);
-        Assert.Equal(new[] { "<GamePad>/leftStick/Left", "<GamePad>/x", "<GamePad>/D-Pad/Up", "<GamePad>/y" }, listener.DetectedInputs);
+        Assert.Equal(new[] { "<GamePad>/leftStick/Left", "<GamePad>/D-Pad/Up" }, listener.DetectedInputs);
         Assert.Equal("LeftStick/Left", listener.InputNameClearingM(listener.DetectedInputs[0]));
     }
 

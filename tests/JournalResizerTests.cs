@@ -73,8 +73,9 @@ public class JournalResizerTests
         resizer.MakeAutoZoomOutM();
         Engine.Frames(60);
         Assert.Equal(1, Scale(resizer), 3);
-        Assert.InRange(resizer.OffsetX, -0.1f, 0.1f);
-        Assert.InRange(resizer.OffsetY, -0.1f, 0.1f);
+        Assert.Equal(0, resizer.OffsetX, 5);
+        Assert.Equal(0, resizer.OffsetY, 5);
+        Engine.Near(Vector3.zero, manager.CameraOffset);
     }
 
     [Fact]
