@@ -37,12 +37,13 @@ public class Jump_Button : MonoBehaviour
     RaycastHit hit;
 
     /// <summary>
-    /// When the mouse down happens, it makes jump go true and starts the coroutine
+    /// When the mouse down happens, it makes jump go true and starts the coroutine, in place of an earlier press's one
     /// </summary>
     void OnMouseDown()
     {
         Boton.Play("Button Down");
         Jumping = true;
+        StopAllCoroutines();
         StartCoroutine(No_Holding());
     }
 

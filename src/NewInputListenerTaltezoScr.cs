@@ -219,9 +219,9 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     #endregion    
     #region USERS
     /// <summary>
-    /// Each frame, every valid user that is not paired to exactly the current device list is paired
-    /// to every device again. ForcePlatformUserAccountSelection asks the platform to pick an
-    /// account during pairing.
+    /// Each frame, every valid user that is not paired to exactly the current devices, in any
+    /// order, is paired to every device again. ForcePlatformUserAccountSelection asks the platform
+    /// to pick an account during pairing.
     /// </summary>
     void UserFailsafeM()
     {
@@ -231,7 +231,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
             {
                 if (InputUser.all[i].valid)
                 {
-                    if (!InputUser.all[i].pairedDevices.Equals(InputDevice.all))
+                    if (!new HashSet<InputDevice>(InputUser.all[i].pairedDevices).SetEquals(InputDevice.all))
                     {
                         for (int d = 0; d < InputDevice.all.Count; d++)
                         {
@@ -268,6 +268,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
             if (GameObject.FindWithTag("Data Manager") && GameObject.FindWithTag("Data Manager").GetComponent<PlayerInput>() && GameObject.FindWithTag("Data Manager").GetComponent<PlayerInput>().actions != Inputter.asset)
             {
                 GameObject.FindWithTag("Data Manager").GetComponent<PlayerInput>().actions = Inputter.asset;
+                Inputter.asset.Disable();
                 Inputter = new DefaultCOntrolsSchemeCloneBu();
                 EventsInitializingM();
                 Inputter.Enable();
@@ -279,13 +280,14 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     }
 
     /// <summary>
-    /// Hands the current asset to the Data Manager's PlayerInput, then builds a new action wrapper,
-    /// hooks it up and enables it. The coroutine hands the newer asset over after a short delay.
-    /// Expects an object tagged "Data Manager" that has a PlayerInput.
+    /// Hands the current asset to the Data Manager's PlayerInput and disables it, then builds a new
+    /// action wrapper, hooks it up and enables it. The coroutine hands the newer asset over after a
+    /// short delay. Expects an object tagged "Data Manager" that has a PlayerInput.
     /// </summary>
     public void ReassingAssetM()
     {
         GameObject.FindWithTag("Data Manager").GetComponent<PlayerInput>().actions = Inputter.asset;
+        Inputter.asset.Disable();
         Inputter = new DefaultCOntrolsSchemeCloneBu();
         EventsInitializingM();
         Inputter.Enable();
@@ -1210,8 +1212,9 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
 
                     // Actuating a stick or d-pad also actuates its direction sub-controls, and
                     // those follow it in the list. The first direction found names the direction,
-                    // and RemoveRange deletes the entries up to and including that match.
-                    if(Lister[i].Contains("leftStick") || Lister[i].Contains("rightStick"))
+                    // and RemoveRange deletes the entries up to and including that match. A stick
+                    // press (leftStickPress, rightStickPress) is a button and keeps its name.
+                    if((Lister[i].Contains("leftStick") || Lister[i].Contains("rightStick")) && !Lister[i].Contains("StickPress"))
                     {
                         switch (DirFinderM(Copiest, ref DirectionalIterationsFound))
                         {
