@@ -24,8 +24,6 @@ public class JournalResizerScr : MonoBehaviour {
 
 	void OnEnable()
 	{
-		bool Temps_Pwofs = true;
-
 		// The camera, manager and base size are looked up once, on the first enable, and reused on
 		// every later enable.
 		if (MainCamer == null)
@@ -80,10 +78,7 @@ public class JournalResizerScr : MonoBehaviour {
 		switch (MainCamer.orthographic)
 		{
 		case true:
-			if (MainCamer.orthographic == Temps_Pwofs)
-			{
-				CurrSizer = BaseSceneSizer;
-			}
+			CurrSizer = BaseSceneSizer;
 			break;
 		case false:
 			CurrSizer = MinSceneSizer;
@@ -120,8 +115,6 @@ public class JournalResizerScr : MonoBehaviour {
 
 	void MovingM()
 	{
-		bool Temps_Pwofs = true;
-
 		AllowedOffsetActM();
 		
 		switch (MoveState)
@@ -154,11 +147,8 @@ public class JournalResizerScr : MonoBehaviour {
 		switch (MainCamer.orthographic)
 		{
 		case true:
-			if (MainCamer.orthographic == Temps_Pwofs)
-			{
-				// The journal never pans sideways, so its X offset is always sent as 0.
-				Managert.CameraOffset = new Vector3(ObjtType == ObjectTypes.Journal? 0 : OffsetX, OffsetY, Managert.CameraOffset.z);
-			}
+			// The journal never pans sideways, so its X offset is always sent as 0.
+			Managert.CameraOffset = new Vector3(ObjtType == ObjectTypes.Journal? 0 : OffsetX, OffsetY, Managert.CameraOffset.z);
 			break;
 		case false:
 			Managert.CameraOffset3D = new Vector3(ObjtType == ObjectTypes.Journal? 0 : OffsetX, OffsetY, Managert.CameraOffset3D.z);
