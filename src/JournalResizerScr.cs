@@ -180,7 +180,7 @@ public class JournalResizerScr : MonoBehaviour {
 		XInputter = 0;
 		YInputter = 0;
 		
-		switch (Trackingtong.CheckIfControllerConnectedM())
+		switch (TrackingFunctions.CheckIfControllerConnectedM())
 		{
 		case Explore_Movement.InputType.MouseAndKey:
 			XInputter = NewInputListenerTaltezoScr.Instance.PrimaryInputVector.x;
@@ -376,7 +376,7 @@ public class JournalResizerScr : MonoBehaviour {
 	{
 		YInputter2 = 0;
 
-		switch (Trackingtong.CheckIfControllerConnectedM())
+		switch (TrackingFunctions.CheckIfControllerConnectedM())
 		{
 		case Explore_Movement.InputType.MouseAndKey:
 			YInputter2 = 0;
@@ -428,7 +428,7 @@ public class JournalResizerScr : MonoBehaviour {
 		{
 			if (YInputter2 > 0)
 			{
-				Trackingtong.PlayLoopedInSecondary(Managert.Sounds[3].Clip);
+				TrackingFunctions.PlayLoopedInSecondary(Managert.Sounds[3].Clip);
 			}
 			else 
 			{
@@ -441,13 +441,13 @@ public class JournalResizerScr : MonoBehaviour {
 					OffsetX = Mathf.Lerp(0, TempSide, Mathf.InverseLerp(BaseSceneSizer, TempZoom, CurrSizer));
 				}
 
-				Trackingtong.PlayLoopedInSecondary(Managert.Sounds[4].Clip);
+				TrackingFunctions.PlayLoopedInSecondary(Managert.Sounds[4].Clip);
 			}
 		}
 		else 
 		{
 			// The looped zoom sound is stopped as soon as there is no zoom input.
-			Trackingtong.StopLoopedInSecondary();
+			TrackingFunctions.StopLoopedInSecondary();
 		}
 	}
 
@@ -524,7 +524,7 @@ public class JournalResizerScr : MonoBehaviour {
 
 	public ObjectTypes ObjtType;
 
-	private PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
+	private PlayerTrackingFunctions TrackingFunctions = new PlayerTrackingFunctions();
 
 	private PlayerJournalManagerScr Managert;
 

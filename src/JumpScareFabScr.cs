@@ -30,7 +30,7 @@ public class JumpScareFabScr : MonoBehaviour {
 
 	public bool Sounded = false;
 
-	private PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
+	private PlayerTrackingFunctions TrackingFunctions = new PlayerTrackingFunctions();
 
 
 	void OnEnable()
@@ -39,7 +39,7 @@ public class JumpScareFabScr : MonoBehaviour {
 
 		// Chooses one scare at random, then ScareCounter is reset to 0 so it can be used as the
 		// frame index.
-		ScareCounter = Trackingtong.RandomizerMethod(JumpScares.Count, 0, 2000 * JumpScares.Count, 0);
+		ScareCounter = TrackingFunctions.RandomizerMethod(JumpScares.Count, 0, 2000 * JumpScares.Count, 0);
 
 		SelectedScare = new List<Texture2D>();
 		SelectedScare.Clear();
@@ -115,7 +115,7 @@ public class JumpScareFabScr : MonoBehaviour {
 			// frames this is frame 0, so it plays at once.
 			if (ScareCounter >= SelectedScare.Count / 4)
 			{
-				Trackingtong.PlayOneShotOnSecondary(ScareSounds[Trackingtong.RandomizerMethod(ScareSounds.Count, 0, ScareSounds.Count * 2000, 0)].Clip);
+				TrackingFunctions.PlayOneShotOnSecondary(ScareSounds[TrackingFunctions.RandomizerMethod(ScareSounds.Count, 0, ScareSounds.Count * 2000, 0)].Clip);
 				Sounded = true;
 			}
 		}

@@ -61,9 +61,9 @@ public class JungleMazeBlockManager : MonoBehaviour {
 			// this only happens once.
 			if (Dialogger.CurrentDialog >= FallDialogNumber)
 			{
-				PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
+				PlayerTrackingFunctions TrackingFunctions = new PlayerTrackingFunctions();
 
-				Trackingtong.PlayOneShotOnSecondary(FallingSound);
+				TrackingFunctions.PlayOneShotOnSecondary(FallingSound);
 
 				TransistObjt.SetActive(true);
 

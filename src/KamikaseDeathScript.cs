@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class KamikaseDeathScript : MonoBehaviour
 {
-    PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
+    PlayerTrackingFunctions TrackingFunctions = new PlayerTrackingFunctions();
 
     public bool RealEnemy;
     public bool Defeated;
@@ -101,9 +101,9 @@ public class KamikaseDeathScript : MonoBehaviour
             GetComponent<Rigidbody>().velocity = Vector3.zero;
             GetComponent<Collider>().enabled = false;
         }
-        if (Doner == true && Trackingtong.PlayerFindingMethod3() != null)
+        if (Doner == true && TrackingFunctions.PlayerFindingMethod3() != null)
         {
-            Explore_Movement Movemental = Trackingtong.PlayerFindingMethod3().GetComponent<Explore_Movement>();
+            Explore_Movement Movemental = TrackingFunctions.PlayerFindingMethod3().GetComponent<Explore_Movement>();
             // Once the player is Exploring the script turns itself off. A Tossed player is left
             // alone until that state ends.
             if (Movemental.Over_State == Explore_Movement.Player_States.Exploring)

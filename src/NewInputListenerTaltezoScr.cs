@@ -16,7 +16,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     public static NewInputListenerTaltezoScr Instance;
     public DefaultCOntrolsSchemeCloneBu Inputter;
     public int ConnectedDevices;
-    PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
+    PlayerTrackingFunctions TrackingFunctions = new PlayerTrackingFunctions();
 
     public InputDetectionModes InputDetectionMode;
     public List<string> DetectedInputs;
@@ -381,7 +381,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     void CustomStatesUpdatingM()
     {
         #region CONTROLLER
-        if (Trackingtong.CheckBoolIfControllerConnectedM())
+        if (TrackingFunctions.CheckBoolIfControllerConnectedM())
         {
             #region VECTORS
 
