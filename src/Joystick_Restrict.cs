@@ -26,7 +26,7 @@ public class Joystick_Restrict : MonoBehaviour
     {
         // The screen depth of the knob is kept so the mouse can be turned back into a world point
         // on the same plane.
-        initialScreenPos = UnityEngine.Camera.main.WorldToScreenPoint(gameObject.transform.position);
+        initialScreenPos = Camera.main.WorldToScreenPoint(gameObject.transform.position);
         initialPos = transform.position;
     }
 
@@ -39,17 +39,17 @@ public class Joystick_Restrict : MonoBehaviour
         {
             // This part makes the Joystick follow the mouse keeping a reference of the InitialScreenPosition like you saw in the beginning
             Vector3 currentScreenPos = new Vector3(Mouse.current.position.ReadValue().x, Mouse.current.position.ReadValue().y, initialScreenPos.z);
-            Vector3 Destination_to_Go = UnityEngine.Camera.main.ScreenToWorldPoint(currentScreenPos);
+            Vector3 Destination_to_Go = Camera.main.ScreenToWorldPoint(currentScreenPos);
             gameObject.transform.position = Destination_to_Go;
             // These are several mathematical calculations to gather the distance of the destination of the Joystick from the Joystick_Back
-            Vector3 Angularity = Destination_to_Go - GameObject.Find("Joystick Back").transform.position;
-            float Magnitudey = Angularity.magnitude;
+            Vector3 Offset = Destination_to_Go - GameObject.Find("Joystick Back").transform.position;
+            float Magnitude = Offset.magnitude;
 
             // If it goes beyond the allowed radius of the Joystick_Back, it stops it from going further
-            if (Magnitudey > MovementRadius)
+            if (Magnitude > MovementRadius)
             {
                 // This part makes it so that when the center of the Joystick goes beyond the Movement radius, it is kept on the edge of that radius
-                transform.position = GameObject.Find("Joystick Back").transform.position + (Angularity / Magnitudey) * MovementRadius;
+                transform.position = GameObject.Find("Joystick Back").transform.position + (Offset / Magnitude) * MovementRadius;
             }
             else
             {
@@ -57,7 +57,7 @@ public class Joystick_Restrict : MonoBehaviour
                 transform.position = Destination_to_Go;
             }
             // This part makes it so that when the joystick moves beyond a threshold it stops with the movement until its let go
-            if (Magnitudey > MovementRadius * 7)
+            if (Magnitude > MovementRadius * 7)
             {
                 CanDrag = false;
             }
