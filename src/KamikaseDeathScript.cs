@@ -14,7 +14,7 @@ public class KamikaseDeathScript : MonoBehaviour
     
 
     GameObject Player;
-    tk2dSpriteAnimator Animals;
+    tk2dSpriteAnimator SpriteAnimator;
 
     public bool Doner;
     void animodelegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
@@ -37,18 +37,18 @@ public class KamikaseDeathScript : MonoBehaviour
         GetComponent<CapsuleCollider>().enabled = false;
         // First its checked if its a real enemy or just a hitting with his partner
         Player = GameObject.Find("Main Character(Clone)");
-        Animals = GetComponent<tk2dSpriteAnimator>();
+        SpriteAnimator = GetComponent<tk2dSpriteAnimator>();
 
         if (RealEnemy == true)
         {
             // if its an actual enemy this part controls the direction on which the animation and the rotation
             // of the enemy will face
             if (Player.transform.position.x > transform.position.x)
-                Animals.Play(DeathRight);
+                SpriteAnimator.Play(DeathRight);
                 
 
             if (Player.transform.position.x <= transform.position.x)
-                Animals.Play(DeathLeft);
+                SpriteAnimator.Play(DeathLeft);
                 
 
             // Finally it makes the sound effect and if defeated true, it makes it so that they give you experience
@@ -58,18 +58,18 @@ public class KamikaseDeathScript : MonoBehaviour
                 GetComponent<AudioSource>().PlayOneShot(DeathSound);
             if (Defeated == true)
             {
-                PlayerExperienceTracker A = GameObject.Find("Main Character(Clone)").GetComponent<PlayerExperienceTracker>();
+                PlayerExperienceTracker Experience = GameObject.Find("Main Character(Clone)").GetComponent<PlayerExperienceTracker>();
                 // Experience is only given while the player's level is below the enemy's CapForXP.
-                if (A.PlayerLevel < GetComponent<DeadEnemyScript>().CapForXP)
+                if (Experience.PlayerLevel < GetComponent<DeadEnemyScript>().CapForXP)
                 {
-                    A.LevelEXP += GetComponent<DeadEnemyScript>().GivenEXP;
-                    A.TotalEXP += GetComponent<DeadEnemyScript>().GivenEXP;
+                    Experience.LevelEXP += GetComponent<DeadEnemyScript>().GivenEXP;
+                    Experience.TotalEXP += GetComponent<DeadEnemyScript>().GivenEXP;
                 }
             }
             
             // Doner is set only when the death animation ends, and that is what lets the player go
             // back to exploring.
-            Animals.AnimationCompleted = animodelegate;
+            SpriteAnimator.AnimationCompleted = animodelegate;
         }
         else // if its not an enemy and is a normal part of the story, it checks if its defeated to make the particle effects appear
         {
@@ -103,16 +103,16 @@ public class KamikaseDeathScript : MonoBehaviour
         }
         if (Doner == true && TrackingFunctions.PlayerFindingMethod3() != null)
         {
-            Explore_Movement Movemental = TrackingFunctions.PlayerFindingMethod3().GetComponent<Explore_Movement>();
+            Explore_Movement Movement = TrackingFunctions.PlayerFindingMethod3().GetComponent<Explore_Movement>();
             // Once the player is Exploring the script turns itself off. A Tossed player is left
             // alone until that state ends.
-            if (Movemental.Over_State == Explore_Movement.Player_States.Exploring)
+            if (Movement.Over_State == Explore_Movement.Player_States.Exploring)
             {
                 enabled = false;
             }
-            else if (Movemental.Over_State != Explore_Movement.Player_States.Tossed)
+            else if (Movement.Over_State != Explore_Movement.Player_States.Tossed)
             {
-                Movemental.Over_State = Explore_Movement.Player_States.Exploring;
+                Movement.Over_State = Explore_Movement.Player_States.Exploring;
             }
         }
 
