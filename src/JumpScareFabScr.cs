@@ -24,7 +24,7 @@ public class JumpScareFabScr : MonoBehaviour {
 
 	public List<AudioClipsBuilder> ScareSounds = new List<AudioClipsBuilder>();
 
-	float Tir;
+	float CurrentTime;
 
 	int ScareCounter;
 
@@ -51,13 +51,13 @@ public class JumpScareFabScr : MonoBehaviour {
 
 		ScareCounter = 0;
 
-		Tir = Time.time;
+		CurrentTime = Time.time;
 
 		// Values[2] is the total length and Values[3] is the time per frame, both counted from
 		// now. Values must hold at least four entries.
-		Values[0].ParamValue = Tir + Values[2].ParamValue;
+		Values[0].ParamValue = CurrentTime + Values[2].ParamValue;
 
-		Values[1].ParamValue = Tir + Values[3].ParamValue;
+		Values[1].ParamValue = CurrentTime + Values[3].ParamValue;
 	}
 
 	void OnGUI()
@@ -70,14 +70,14 @@ public class JumpScareFabScr : MonoBehaviour {
 
 	void Update()
 	{
-		Tir = Time.time;
+		CurrentTime = Time.time;
 
 		UberM();
 	}
 
 	void UberM()
 	{
-		if (Tir > Values[0].ParamValue)
+		if (CurrentTime > Values[0].ParamValue)
 		{
 			DoneM();
 		}
@@ -91,7 +91,7 @@ public class JumpScareFabScr : MonoBehaviour {
 
 	void TextSelectM()
 	{
-		if (Tir > Values[1].ParamValue)
+		if (CurrentTime > Values[1].ParamValue)
 		{
 			// The frames loop back to the first one until the total time runs out.
 			if (ScareCounter >= SelectedScare.Count - 1)
@@ -103,7 +103,7 @@ public class JumpScareFabScr : MonoBehaviour {
 				ScareCounter++;
 			}
 
-			Values[1].ParamValue = Tir + Values[3].ParamValue;
+			Values[1].ParamValue = CurrentTime + Values[3].ParamValue;
 		}
 	}
 
