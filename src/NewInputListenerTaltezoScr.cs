@@ -55,7 +55,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     public ButtonStates Rush1State, Rush2State, BribeState, InventoryState;
     public ButtonStates PauseState, WalkKeyState, CombatPotionState;
 
-    int famecounter;
+    int framecounter;
     bool Oncer;
     public bool InputtedTextCheck;
     public string InputtedText;
@@ -255,10 +255,10 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     void FailsafeM()
     {
         // Re-enables the actions no more than once every 120 frames.
-        if (Time.frameCount > famecounter)
+        if (Time.frameCount > framecounter)
         {
             Inputter.Enable();
-            famecounter = Time.frameCount + 120;
+            framecounter = Time.frameCount + 120;
         }
 
         // Oncer limits the asset swap to the first time a Data Manager with a different
@@ -996,11 +996,11 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     /// RetrieveButtonViaIndexM. For example "joystick button 2" with alternative 1 gives 4 (Sword).
     /// Any unknown name or unhandled alternative leaves the index at 0, which reads the Jump state.
     /// </summary>
-    int RetrieveButtonIndexViaStringM(string Stringy, int Alternative)
+    int RetrieveButtonIndexViaStringM(string ButtonName, int Alternative)
     {
         int ReturnIndex = 0;
 
-        switch (Stringy)
+        switch (ButtonName)
         {
             case "joystick button 0":
                 {
@@ -1190,8 +1190,8 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
 
                     // Snapshot of the entries after i. DirFinderM edits its argument, so working
                     // on a copy keeps those edits out of Lister.
-                    List<string> Copiest = new List<string>();
-                    Copiest.AddRange(Lister.GetRange(i + 1, Lister.Count - 1 - i));
+                    List<string> FollowingEntries = new List<string>();
+                    FollowingEntries.AddRange(Lister.GetRange(i + 1, Lister.Count - 1 - i));
 
                     for(int a = 0; a < Lister[i].Length; a++)
                     {
@@ -1216,7 +1216,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                     // press (leftStickPress, rightStickPress) is a button and keeps its name.
                     if((Lister[i].Contains("leftStick") || Lister[i].Contains("rightStick")) && !Lister[i].Contains("StickPress"))
                     {
-                        switch (DirFinderM(Copiest, ref DirectionalIterationsFound))
+                        switch (DirFinderM(FollowingEntries, ref DirectionalIterationsFound))
                         {
                             case DirectionalFinds.Up:
                                 {
@@ -1249,7 +1249,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                         // Renamed before the direction is appended so the label reads "D-Pad/Up"
                         // and similar. InputNameDirtyM turns "D-P" back into "dp".
                         Lister[i] = Lister[i].Replace("dpad", "D-Pad");
-                        switch (DirFinderM(Copiest, ref DirectionalIterationsFound))
+                        switch (DirFinderM(FollowingEntries, ref DirectionalIterationsFound))
                         {
                             case DirectionalFinds.Up:
                                 {
@@ -1286,39 +1286,39 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     /// which is the count of entries the caller removes. If nothing matches, FoundAt is left
     /// unchanged and Up is returned.
     /// </summary>
-    DirectionalFinds DirFinderM(List<string> Stringert, ref int FoundAt)
+    DirectionalFinds DirFinderM(List<string> Entries, ref int FoundAt)
     {
         DirectionalFinds ReturnFind = DirectionalFinds.Up;        
 
-        for(int i = 0; i < Stringert.Count; i++)
+        for(int i = 0; i < Entries.Count; i++)
         {
             bool FoundConfirmator = false;
 
             // Stick names are removed first so that "leftStick" and "rightStick" cannot be read as
             // the left or right direction.
-            Stringert[i] = RemoveInstanceFromWordM("leftStick", Stringert[i]);
-            Stringert[i] = RemoveInstanceFromWordM("rightStick", Stringert[i]);
+            Entries[i] = RemoveInstanceFromWordM("leftStick", Entries[i]);
+            Entries[i] = RemoveInstanceFromWordM("rightStick", Entries[i]);
 
             // Keeps the text from the first slash onward, so the device name cannot match a
             // direction word. Substring throws if an entry has no slash.
-            Stringert[i] = Stringert[i].Substring(Stringert[i].IndexOf("/"));
+            Entries[i] = Entries[i].Substring(Entries[i].IndexOf("/"));
 
-            if (Stringert[i].Contains("up"))
+            if (Entries[i].Contains("up"))
             {
                 ReturnFind = DirectionalFinds.Up;
                 FoundConfirmator = true;
             }
-            else if (Stringert[i].Contains("down"))
+            else if (Entries[i].Contains("down"))
             {
                 ReturnFind = DirectionalFinds.Down;
                 FoundConfirmator = true;
             }
-            else if (Stringert[i].Contains("left"))
+            else if (Entries[i].Contains("left"))
             {
                 ReturnFind = DirectionalFinds.Left;
                 FoundConfirmator = true;
             }
-            else if (Stringert[i].Contains("right"))
+            else if (Entries[i].Contains("right"))
             {
                 ReturnFind = DirectionalFinds.Right;
                 FoundConfirmator = true;
@@ -1334,11 +1334,11 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
         return ReturnFind;
     }
 
-    string RemoveInstanceFromWordM(string checkInt, string ModString)
+    string RemoveInstanceFromWordM(string Part, string ModString)
     {
-        if(ModString.Contains(checkInt))
+        if(ModString.Contains(Part))
         {
-            ModString = ModString.Remove(ModString.IndexOf(checkInt), checkInt.Length);
+            ModString = ModString.Remove(ModString.IndexOf(Part), Part.Length);
         }
         return ModString;
     }
@@ -1389,7 +1389,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     /// Controller mode becomes "&lt;Gamepad&gt;/leftStick/up". Input of two characters or fewer is
     /// only lower-cased, so a key label like "A" becomes "&lt;Keyboard&gt;/a".
     /// </summary>
-    public string InputNameDirtyM(string BaseInput, KeyBindingCanvasManagerScr.ControlModes Modest)
+    public string InputNameDirtyM(string BaseInput, KeyBindingCanvasManagerScr.ControlModes Moder)
     {
         string ReturnInput = BaseInput;
 
@@ -1420,7 +1420,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
         #region PREFIXING
         // The prefix is "<Gamepad>", not the "<GamePad>" used in display strings. Any mode other
         // than the two handled here gets no prefix.
-        switch (Modest)
+        switch (Moder)
         {
             case KeyBindingCanvasManagerScr.ControlModes.Keyboard:
                 {
@@ -1571,10 +1571,10 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     /// </summary>
     void InputStateSwitchingM(ref ButtonStates SwitchState, InputAction Actioner)
     {
-        InputActionPhase Holdet = Actioner.phase;
+        InputActionPhase Phase = Actioner.phase;
         if (Actioner.type == InputActionType.Button)
         {
-            switch (Holdet)
+            switch (Phase)
             {
                 case InputActionPhase.Canceled:
                     {
@@ -1632,7 +1632,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
         }
         else if (Actioner.type == InputActionType.PassThrough)
         {
-            if(Holdet == InputActionPhase.Waiting)
+            if(Phase == InputActionPhase.Waiting)
             {
                 if (SwitchState == ButtonStates.FramePressed || SwitchState == ButtonStates.Pressed)
                 {
@@ -1643,7 +1643,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                     StateMakerM(ref SwitchState, ButtonStates.Unpressed);
                 }
             }
-            else if(Holdet == InputActionPhase.Performed)
+            else if(Phase == InputActionPhase.Performed)
             {
                 if (SwitchState == ButtonStates.Unpressed || SwitchState == ButtonStates.FrameReleased)
                 {
@@ -1679,16 +1679,16 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     /// </summary>
     void ApplyDirectionalOverridesM(int StartingIndex, int DifferentIndex, string DifferentInput, ref InputAction Actioner)
     {
-        List<string> Holdet = new List<string>();
+        List<string> Paths = new List<string>();
         for(int i = 0; i < 4 ;i++)
         {
-            Holdet.Add(Actioner.bindings[StartingIndex + i].effectivePath);
+            Paths.Add(Actioner.bindings[StartingIndex + i].effectivePath);
         }
-        for (int i = 0; i < Holdet.Count; i++)
+        for (int i = 0; i < Paths.Count; i++)
         {
-            if (Holdet[i] == null || Holdet[i] == "")
+            if (Paths[i] == null || Paths[i] == "")
             {
-                Holdet[i] = Actioner.bindings[StartingIndex + i].path;
+                Paths[i] = Actioner.bindings[StartingIndex + i].path;
             }
         }
 
@@ -1697,7 +1697,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
         {            
             if (i != DifferentIndex)
             {
-                Actioner.ApplyBindingOverride(StartingIndex + i, Holdet[i]);
+                Actioner.ApplyBindingOverride(StartingIndex + i, Paths[i]);
             }
         }
     }
@@ -2298,16 +2298,16 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                                     int StartingIndex = 5;
                                     int DifferentIndex = AxisIndex;
 
-                                    List<string> Holdet = new List<string>();
+                                    List<string> Paths = new List<string>();
                                     for (int i = 0; i < 4; i++)
                                     {
-                                        Holdet.Add(Inputter.CustomMap.PrimaryMovementAxis.bindings[StartingIndex + i].effectivePath);
+                                        Paths.Add(Inputter.CustomMap.PrimaryMovementAxis.bindings[StartingIndex + i].effectivePath);
                                     }
-                                    for (int i = 0; i < Holdet.Count; i++)
+                                    for (int i = 0; i < Paths.Count; i++)
                                     {
-                                        if (Holdet[i] == null || Holdet[i] == "")
+                                        if (Paths[i] == null || Paths[i] == "")
                                         {
-                                            Holdet[i] = Inputter.CustomMap.PrimaryMovementAxis.bindings[StartingIndex + i].path;
+                                            Paths[i] = Inputter.CustomMap.PrimaryMovementAxis.bindings[StartingIndex + i].path;
                                         }
                                     }
 
@@ -2316,7 +2316,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                                     {
                                         if (i != DifferentIndex)
                                         {
-                                            Inputter.CustomMap.PrimaryMovementAxis.ApplyBindingOverride(StartingIndex + i, Holdet[i]);
+                                            Inputter.CustomMap.PrimaryMovementAxis.ApplyBindingOverride(StartingIndex + i, Paths[i]);
                                         }
                                     }
 
@@ -2340,16 +2340,16 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                                     int StartingIndex = 5;
                                     int DifferentIndex = AxisIndex;
 
-                                    List<string> Holdet = new List<string>();
+                                    List<string> Paths = new List<string>();
                                     for (int i = 0; i < 4; i++)
                                     {
-                                        Holdet.Add(Inputter.CustomMap.SecondaryMovementAxis.bindings[StartingIndex + i].effectivePath);
+                                        Paths.Add(Inputter.CustomMap.SecondaryMovementAxis.bindings[StartingIndex + i].effectivePath);
                                     }
-                                    for (int i = 0; i < Holdet.Count; i++)
+                                    for (int i = 0; i < Paths.Count; i++)
                                     {
-                                        if (Holdet[i] == null || Holdet[i] == "")
+                                        if (Paths[i] == null || Paths[i] == "")
                                         {
-                                            Holdet[i] = Inputter.CustomMap.SecondaryMovementAxis.bindings[StartingIndex + i].path;
+                                            Paths[i] = Inputter.CustomMap.SecondaryMovementAxis.bindings[StartingIndex + i].path;
                                         }
                                     }
 
@@ -2358,7 +2358,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
                                     {
                                         if (i != DifferentIndex)
                                         {
-                                            Inputter.CustomMap.SecondaryMovementAxis.ApplyBindingOverride(StartingIndex + i, Holdet[i]);
+                                            Inputter.CustomMap.SecondaryMovementAxis.ApplyBindingOverride(StartingIndex + i, Paths[i]);
                                         }
                                     }
 
