@@ -490,9 +490,7 @@ public class NewInputListenerTaltezoScr : MonoBehaviour
     /// </summary>
     public Vector2 RetrieveDirectionalInputFromBothM()
     {
-        Vector2 ReturnVect = Vector2.zero;
-
-        ReturnVect = PrimaryCustomInputVector;
+        Vector2 ReturnVect = PrimaryCustomInputVector;
         if (ReturnVect.x == 0)
         {
             ReturnVect.x = SecondaryCustomInputVector.x;
